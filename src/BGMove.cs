@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves both tiles along world forward during play. A tile whose y reaches -30 is placed 30 above
+/// Moves both tiles down during play. A tile whose y reaches -30 is placed 30 above
 /// the other tile.
 /// </summary>
 public class BGMove : MonoBehaviour
@@ -46,8 +46,8 @@ public class BGMove : MonoBehaviour
 
     public void move(Transform obj, Transform obj1)
     {                    
-        obj.Translate(Vector3.forward * Time.deltaTime * Speed, Space.World);
-        obj1.Translate(Vector3.forward * Time.deltaTime * Speed, Space.World);
+        obj.Translate(Vector3.down * Time.deltaTime * Speed, Space.World);
+        obj1.Translate(Vector3.down * Time.deltaTime * Speed, Space.World);
 
         if (obj.position.y <= -30f)
         {

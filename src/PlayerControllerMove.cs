@@ -196,7 +196,7 @@ public class PlayerControllerMove : MonoBehaviour
         StopAllCoroutines();
         if (type == 2)
         {
-            if (!SoundManager.Instance.isOpen)
+            if (SoundManager.Instance.isOpen)
             {
                 SoundManager.Instance.Die.Play();
             }
