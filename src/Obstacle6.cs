@@ -28,7 +28,7 @@ public class Obstacle6 : MonoBehaviour
         xpos += Time.deltaTime * xspeed * direct;
         // The bounds test the resulting local x, not xpos. The piece reverses past 3.7 and below
         // -0.9, so its starting x affects the sweep.
-        transform.localPosition = new Vector3(xpos, 0, transform.localPosition.z) + OrginPos;
+        transform.localPosition = new Vector3(xpos, 0, 0) + OrginPos;
         if (transform.localPosition.x > 3.7f)
         {
             direct = -1;

@@ -312,7 +312,7 @@ public class SpwanObstacle : MonoBehaviour {
     //返回加载的路径
     public string LoadIndex(string index)
     {
-        System.Text.StringBuilder sb = new System.Text.StringBuilder().AppendFormat(path, index);
+        System.Text.StringBuilder sb = new System.Text.StringBuilder().AppendFormat("{0}{1}", path, index);
 
         string str = sb.ToString();
         return str;

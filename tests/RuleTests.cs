@@ -98,6 +98,7 @@ public class RuleTests
             pieces[i] = obstacle.transform.GetChild(0);
             lowest[i] = highest[i] = pieces[i].localPosition.x;
         }
+        pieces[1].localPosition = new Vector3(0, 0, 1);
 
         for (int step = 0; step < 650; step++)
         {
@@ -109,10 +110,11 @@ public class RuleTests
             }
         }
         Assert.False(Halted);
-        // Obstacle4 wraps past 15.75 to -14.25, Obstacle6 turns past 3.7 and -0.9, Obstacle8 wraps past 14 to
-        // -10, Obstacle9 turns past 8 and -8; each overshoots by one step at most.
+        // Obstacle4 wraps past 15.75 to -14.25, Obstacle6 turns past 3.7 and -0.9 at its own depth, Obstacle8
+        // wraps past 14 to -10, Obstacle9 turns past 8 and -8; each overshoots by one step at most.
         Assert.Equal((-14.25f, 15.8f), (lowest[0], highest[0]), new Rounded(0.1f));
         Assert.Equal((-0.9f, 3.7f), (lowest[1], highest[1]), new Rounded(0.1f));
+        Assert.Equal(1, pieces[1].localPosition.z);
         Assert.Equal((-10f, 14f), (lowest[2], highest[2]), new Rounded(0.1f));
         Assert.Equal((-8f, 8f), (lowest[3], highest[3]), new Rounded(0.1f));
     }
