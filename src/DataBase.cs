@@ -38,7 +38,7 @@ public class DataHandler
         {
             DataBase database = new DataBase();
             database.Sound = 1;
-            database.HighScore = 0; ;
+            database.HighScore = 0;
             SerializerToFile<DataBase>(database);
         }
     }
@@ -69,8 +69,7 @@ public class DataHandler
         // File.OpenRead throws if the file is absent, so CreatDirectory must have run first.
         using (Stream file = File.OpenRead(filepath))
         {
-            T t = Serializer.Deserialize<T>(file);
-            return t;
+            return Serializer.Deserialize<T>(file);
         }
     }
 

@@ -37,7 +37,6 @@ public class ObstacleDown : MonoBehaviour
 
     void Start()
     {
-        SetActiveToFalse setActive = SpwanObstacle.Instance.RecycleObstacle;
         Player = PlayerControllerMove.Instance.Player;
         OriginPos = this.transform.localPosition;
     }
@@ -63,8 +62,7 @@ public class ObstacleDown : MonoBehaviour
         // repeats, and isAddScore is cleared so the obstacle can score again.
         if (this.transform.localPosition.y < -50 && !isRecycle)
         {
-            SetActiveToFalse setActive = SpwanObstacle.Instance.RecycleObstacle;
-            setActive(ObstacleIndex);
+            SpwanObstacle.Instance.RecycleObstacle(ObstacleIndex);
             isRecycle = true;
             isAddScore = false;
         }

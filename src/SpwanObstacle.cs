@@ -313,8 +313,6 @@ public class SpwanObstacle : MonoBehaviour {
     public string LoadIndex(string index)
     {
         System.Text.StringBuilder sb = new System.Text.StringBuilder().AppendFormat("{0}{1}", path, index);
-
-        string str = sb.ToString();
-        return str;
+        return sb.ToString();
     }
 }
