@@ -6,13 +6,13 @@ using UnityEngine;
 public class Obstacle6 : MonoBehaviour
 {
     private float xpos;
-    private Vector3 OrginPos;
+    private Vector3 OriginPos;
     private float xspeed = 4.5f;
     private float direct = 1;
 
     void Start()
     {
-        OrginPos = transform.localPosition;
+        OriginPos = transform.localPosition;
     }
 
     void FixedUpdate()
@@ -28,7 +28,7 @@ public class Obstacle6 : MonoBehaviour
         xpos += Time.deltaTime * xspeed * direct;
         // The bounds test the resulting local x, not xpos. The piece reverses past 3.7 and below
         // -0.9, so its starting x affects the sweep.
-        transform.localPosition = new Vector3(xpos, 0, 0) + OrginPos;
+        transform.localPosition = new Vector3(xpos, 0, 0) + OriginPos;
         if (transform.localPosition.x > 3.7f)
         {
             direct = -1;

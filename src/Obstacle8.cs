@@ -6,12 +6,12 @@ using UnityEngine;
 public class Obstacle8 : MonoBehaviour
 {
     private float xpos;
-    private Vector3 OrginPos;
+    private Vector3 OriginPos;
     private float xspeed = 2f;
 
     void Start()
     {
-        OrginPos = transform.localPosition;
+        OriginPos = transform.localPosition;
     }
 
     void FixedUpdate()
@@ -25,14 +25,14 @@ public class Obstacle8 : MonoBehaviour
     private void StartMove()
     {
         xpos += Time.deltaTime * xspeed;
-        transform.localPosition = new Vector3(xpos, 0, 0) + OrginPos;
+        transform.localPosition = new Vector3(xpos, 0, 0) + OriginPos;
         // Beyond local x 14 it restarts at (-10, 0, 0), and that becomes the new origin, dropping
         // any starting y and z.
         if (transform.localPosition.x > 14)
         {
             xpos = 0;
             transform.localPosition = new Vector3(-10, 0, 0);
-            OrginPos = this.transform.localPosition;
+            OriginPos = this.transform.localPosition;
         }
     }
 }

@@ -6,13 +6,13 @@ using UnityEngine;
 public class Obstacle9 : MonoBehaviour
 {
     private float xpos;
-    private Vector3 OrginPos;
+    private Vector3 OriginPos;
     private float xspeed = 4f;
     private float direct = 1;
     
     void Start()
     {
-        OrginPos = transform.localPosition;
+        OriginPos = transform.localPosition;
     }
 
     void FixedUpdate()
@@ -26,7 +26,7 @@ public class Obstacle9 : MonoBehaviour
     private void StartMove()
     {
         xpos += Time.deltaTime * xspeed * direct;
-        transform.localPosition = new Vector3(xpos, 0, 0) + OrginPos;
+        transform.localPosition = new Vector3(xpos, 0, 0) + OriginPos;
         // Reverses at local x ±8. At 4 units per second, a sweep from -8 to 8 takes about 4
         // seconds.
         if (transform.localPosition.x > 8)

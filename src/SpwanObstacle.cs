@@ -65,11 +65,11 @@ public class SpwanObstacle : MonoBehaviour {
     {
         instance = this;
         //实例化障碍物体的预制体
-        LoadObstacleObjcet();
+        LoadObstacleObject();
     }
 
     /// <summary>
-    /// Pool setup runs in Start so that LoadObstacleObjcet in Awake has already filled ObjectList.
+    /// Pool setup runs in Start so that LoadObstacleObject in Awake has already filled ObjectList.
     /// </summary>
     void Start () {
 
@@ -125,7 +125,7 @@ public class SpwanObstacle : MonoBehaviour {
     }
 
     //实例化障碍物体的预制体
-    void LoadObstacleObjcet()
+    void LoadObstacleObject()
     {
         // Loads prefabs named 1 to 17 under Prefabs/, so ObjectList index i-1 holds prefab i.
         for (int i = 1; i < 18; i++)
