@@ -44,7 +44,7 @@ public class DataHandler
     }
 
     //保存到文件
-    public static void SerializerToString<T>(T t, FileStream fs)
+    public static void SerializerToStream<T>(T t, FileStream fs)
     {
         Serializer.Serialize<T>(fs, t);
         fs.Flush();
@@ -64,7 +64,7 @@ public class DataHandler
     }
 
     //读取文件中的内容
-    public static T DeSerializerToString<T>(string filepath)
+    public static T DeSerializerFromFile<T>(string filepath)
     {
         // File.OpenRead throws if the file is absent, so CreatDirectory must have run first.
         using (Stream file = File.OpenRead(filepath))

@@ -73,7 +73,7 @@ public class SpwanObstacle : MonoBehaviour {
     /// </summary>
     void Start () {
 
-        SerializeObject();
+        FillObjectPool();
 
         //初期速度
         Factor = MoveSpeed * SpwanTime;
@@ -270,7 +270,7 @@ public class SpwanObstacle : MonoBehaviour {
 
     }
 
-    void SerializeObject()
+    void FillObjectPool()
     {
         for (int i = 1; i < ObstacleCount + 1; i++)
         {

@@ -76,7 +76,7 @@ public class StartManager : MonoBehaviour {
 	void Start () {
         DataHandler.CreatDirectory();
         //从本地读取数据，赋值          
-        DataBase db = DataHandler.DeSerializerToString<DataBase>(DataHandler.filepath);
+        DataBase db = DataHandler.DeSerializerFromFile<DataBase>(DataHandler.filepath);
         // Saved file values are copied into PlayerPrefs, which the rest of this class reads and
         // writes from then on.
         PlayerPrefs.SetInt("score", db.HighScore);

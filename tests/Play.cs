@@ -65,7 +65,7 @@ internal static class Play
 
     public static T Get<T>(string path) => GameObject.Find(path).GetComponent<T>();
 
-    public static DataBase Saved() => DataHandler.DeSerializerToString<DataBase>(DataHandler.filepath);
+    public static DataBase Saved() => DataHandler.DeSerializerFromFile<DataBase>(DataHandler.filepath);
 
     public static void Save(string folder, int sound, int highScore)
     {
