@@ -58,7 +58,7 @@ public class PlayerControllerMove : MonoBehaviour
     private Vector3 mouseposition;
 
     private Material PlayerMaterial;
-    private Material PlayerMaterial_Twenkle;
+    private Material PlayerMaterial_Twinkle;
     private MeshRenderer PlayerMeshRender;
 
     /// <summary>

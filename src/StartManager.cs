@@ -25,7 +25,7 @@ public class StartManager : MonoBehaviour {
 
     private Image BackgroundSound;
     private Button BackgroundBtn;
-    private AudioSource Backgound;
+    private AudioSource Background;
     private CanvasGroup BackGroundCanvas;
 
     private Coroutine ClickingCoroutine;//计数协程
